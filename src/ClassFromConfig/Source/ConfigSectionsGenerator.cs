@@ -231,7 +231,7 @@ namespace TelvoNia.ClassFromConfig
 
 					// create element class for section elements
 					ConfigElementClass elementClass = GenerateSection(elementSingleName + "Element", 
-						sectionName, typeof(ConfigurationElement),
+						sectionChildrenAdd[0].Name, typeof(ConfigurationElement),
 						"//configuration/" + sectionName + "/" + sectionChildrenAdd[0].Name, // xpath to xml node that will be used to generate properties
 						true);
 
@@ -261,7 +261,7 @@ namespace TelvoNia.ClassFromConfig
 					}
 
 					Model.Language.Attribute a = new Model.Language.Attribute("ConfigurationProperty");
-					a.Arguments.Add(new LiteralValue(sectionNode.ChildNodes[0].Name));
+					a.Arguments.Add(new LiteralValue(""));
 					TextExpression t = new TextExpression("IsDefaultCollection = true");
 					a.Arguments.Add(t);
 

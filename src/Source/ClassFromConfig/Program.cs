@@ -1,6 +1,5 @@
 using System;
 using System.Configuration;
-using System.Diagnostics;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -494,6 +493,7 @@ namespace TelvoNia.ClassFromConfig
             generator.CustomSections = _customSections;
             generator.ExcludeSections = _excludeSections;
             generator.SafeStrings = _safe;
+            generator.RecognizeComments = _recognizeComments;
 
             ConsoleEx.WriteLine("Analysing & creating structures...");
             ConsoleEx.WriteLine();
