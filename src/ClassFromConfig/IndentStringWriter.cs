@@ -61,6 +61,7 @@ namespace TelvoNia.ClassFromConfig
             if (_newLine)
             {
                 base.WriteLine();
+                _newLine = false;
             }
 
             if (value == Environment.NewLine)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
@@ -46,9 +47,10 @@ namespace TelvoNia.ClassFromConfig
 
             foreach (XmlNode node in source.ChildNodes)
             {
-                XmlNode newNode = dest.OwnerDocument.CreateElement(node.Name);
+                XmlNode newNode = node.NodeType == XmlNodeType.Element ? dest.OwnerDocument.CreateElement(node.Name) : dest.OwnerDocument.ImportNode(node, true);
                 dest.AppendChild(newNode);
-                MergeXmlNodes(newNode, node);
+                if (node.NodeType == XmlNodeType.Element)
+                    MergeXmlNodes(newNode, node);
             }
         }
 
@@ -66,8 +68,8 @@ namespace TelvoNia.ClassFromConfig
         {
             if (word.EndsWith("ies"))
                 return word.Substring(0, word.Length - 3) + "y";
-            if (word.EndsWith("es"))
-                return word.Substring(0, word.Length - 2) + "s";
+            if (word.EndsWith("ses"))
+                return word.Substring(0, word.Length - 2);
             if (word.EndsWith("s"))
                 return word.Substring(0, word.Length - 1);
 
@@ -76,10 +78,13 @@ namespace TelvoNia.ClassFromConfig
 
         internal static string GetEmbeddedText(string filename)
         {
-            int length = (int)Assembly.GetExecutingAssembly().GetManifestResourceStream(typeof(Utilities).Namespace + "." + filename).Length;
-            byte[] b = new byte[length];
-            Assembly.GetExecutingAssembly().GetManifestResourceStream(typeof(Utilities).Namespace + "." + filename).Read(b, 0, length);
-            return Encoding.ASCII.GetString(b);
+            using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(typeof(Utilities).Namespace + "." + filename))
+            {
+                int length = (int)stream.Length;
+                byte[] b = new byte[length];
+                stream.Read(b, 0, length);
+                return Encoding.ASCII.GetString(b);
+            }
         }
 
         internal static void ConsoleWriteParagraph(string s, string firstIndent, string indent)

@@ -20,6 +20,7 @@ namespace ClassFromConfig.Tests
             "  <add key=\"Start\" value=\"2020-01-02\"/>\n" +
             "  <add key=\"Hosts\" value=\"a|b;c\"/>\n" +
             "  <add key=\"Name\" value=\"hello\"/>\n" +
+            "  <add key=\"Temp\\Dir\" value=\"x\"/>\n" +
             "</appSettings>\n" +
             "<connectionStrings>\n" +
             "  <add name=\"Main\" connectionString=\"Server=x\"/>\n" +
@@ -53,6 +54,8 @@ namespace ClassFromConfig.Tests
             Assert.Contains("public static DateTime Start", code);
             Assert.Contains("public static String[] Hosts", code);
             Assert.Contains("_name = ConfigurationManager.AppSettings[\"Name\"] ?? string.Empty;", code);
+            Assert.Contains("[ConfigurationProperty(\"Temp\\\\Dir\")]", code);
+            Assert.Contains("_tempDir = ConfigurationManager.AppSettings[\"Temp\\\\Dir\"]", code);
 
             Assert.Equal(0, Run(config, "-t:b,a", "-ad:;"));
             code = Generated();
@@ -135,6 +138,11 @@ namespace ClassFromConfig.Tests
             Assert.Equal(0, Run(config));
             Assert.DoesNotContain("above text", Generated());
             Assert.DoesNotContain("below text", Generated());
+
+            File.WriteAllText(Path.Combine(Folder, "settings.config"),
+                "<appSettings>\n  <!-- from the source file -->\n  <add key=\"Mode\" value=\"fast\"/>\n</appSettings>");
+            Assert.Equal(0, Run(WriteConfig("<appSettings configSource=\"settings.config\"/>", "Source.config"), "-uc"));
+            Assert.Matches(@"/// from the source file\s+/// </remarks>\s+\[ConfigurationProperty\(""Mode""\)\]", Generated("Config.cs"));
         }
 
         [Fact]
@@ -165,6 +173,25 @@ namespace ClassFromConfig.Tests
             Assert.Single(Regex.Matches(code, "ElementName"));
 
             Assert.DoesNotContain("Legacy", code);
+        }
+
+        [Fact]
+        public void Job6_CommentsClearRepeatsAndArrays()
+        {
+            string config = WriteConfig(
+                "<mail list=\"a|b\">\n  <!-- who sends -->\n  <sender address=\"a\"/>\n  <to address=\"x\"/>\n  <to address=\"y\"/>\n</mail>\n" +
+                "<routes>\n  <!-- all routes -->\n  <clear/>\n  <add name=\"r1\"/>\n  <add name=\"r2\"/>\n</routes>");
+
+            Assert.Equal(0, Run(config, "-cs", "-t"));
+            string code = Generated();
+            Assert.Contains("public class SenderElement : ConfigurationElement", code);
+            Assert.Single(Regex.Matches(code, "public class ToElement "));
+            Assert.Single(Regex.Matches(code, "public ToElement To"));
+            Assert.Matches(@"\[System.ComponentModel.TypeConverter\(typeof\(System.ComponentModel.StringConverter\)\)\]\s+public String\[\] List\s+\{\s+get\s+\{\s+" +
+                @"return \(\(string\)base\[""list""\]\)\.Split\(new string\[\] \{ ""\|"" \}, StringSplitOptions.None\);", code);
+            Assert.Contains("public class RouteElementCollection : ConfigurationElementCollection", code);
+            Assert.Contains("public RouteElementCollection Items", code);
+            Assert.DoesNotContain("Clear", code);
         }
 
         [Fact]

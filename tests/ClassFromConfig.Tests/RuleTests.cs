@@ -56,7 +56,8 @@ namespace ClassFromConfig.Tests
         {
             string config = WriteConfig(
                 "<categories><add name=\"a\"/><add name=\"b\"/></categories>\n" +
-                "<entries><entry key=\"a\"/><entry key=\"b\"/></entries>");
+                "<entries><entry key=\"a\"/><entry key=\"b\"/></entries>\n" +
+                "<addresses><add name=\"a\"/><add name=\"b\"/></addresses>");
 
             Assert.Equal(0, Run(config, "-cs"));
             string code = Generated();
@@ -64,6 +65,7 @@ namespace ClassFromConfig.Tests
             Assert.Contains("public class CategoryElementCollection : ConfigurationElementCollection", code);
             Assert.Contains("public class EntryElementCollection : ConfigurationElementCollection", code);
             Assert.Contains("public EntryElementCollection Entries", code);
+            Assert.Contains("public class AddressElementCollection : ConfigurationElementCollection", code);
         }
 
         [Fact]

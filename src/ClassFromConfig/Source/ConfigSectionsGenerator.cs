@@ -190,9 +190,9 @@ namespace TelvoNia.ClassFromConfig
 				XmlNodeList sectionChildrenAdd = _configXml.SelectNodes("//configuration/" + sectionName + "/add");
 				bool isSectionCollectionOfSameType = sectionChildrenAdd.Count > 0;
 
-				if(sectionChildrenAdd.Count == 0 && sectionNode.ChildNodes.Count > 0)
+				if(sectionChildrenAdd.Count == 0 && sectionNode.SelectNodes("*").Count > 0)
 				{
-					sectionChildrenAdd = _configXml.SelectNodes("//configuration/" + sectionName + "/" + sectionNode.ChildNodes[0].Name);
+					sectionChildrenAdd = _configXml.SelectNodes("//configuration/" + sectionName + "/" + sectionNode.SelectNodes("*")[0].Name);
 					isSectionCollectionOfSameType = sectionChildrenAdd.Count > 1;
 				}
 
@@ -225,8 +225,8 @@ namespace TelvoNia.ClassFromConfig
 
 					rootSectionProperty.Comment.Summary = string.Format("Gets a {0} which is stored in the \"//configuration/{1}\" config node", rootSectionProperty.Type.Name, sectionName );
 
-					string elementSingleName = Utilities.MakeValidPropertyName(sectionNode.ChildNodes[0].Name);
-					if(sectionNode.ChildNodes[0].Name == "add")
+					string elementSingleName = Utilities.MakeValidPropertyName(sectionChildrenAdd[0].Name);
+					if(sectionChildrenAdd[0].Name == "add")
 						elementSingleName = Utilities.PluralToSingular(rootSectionPropertyName);
 
 					// create element class for section elements
@@ -255,7 +255,7 @@ namespace TelvoNia.ClassFromConfig
 					elementCollectionProperty.AccessModifier = _access;
 					elementCollectionProperty.Getter = string.Format("return ({0})base[\"\"];", c.Name, elementSingleName);
 
-					if(sectionNode.ChildNodes[0].Name != "add")
+					if(sectionChildrenAdd[0].Name != "add")
 					{
 						elementCollectionProperty.Name = Utilities.SingularToPlural(elementSingleName);
 					}
@@ -341,6 +341,9 @@ namespace TelvoNia.ClassFromConfig
 				// Если есть вложенные узлы - нужно сгенерировать классы для них
 				foreach (XmlNode childNode in sectionNodes.ChildNodes)
 				{
+					if (childNode.NodeType != XmlNodeType.Element || sectionNodes[childNode.Name] != childNode)
+						continue;
+
 					string propertyName = Utilities.MakeValidPropertyName(childNode.Name);
 					
 					XmlNodeList insideAddNodes = _configXml.SelectNodes(xmlPath + "/" + childNode.Name + "/add");
@@ -349,9 +352,9 @@ namespace TelvoNia.ClassFromConfig
 					{
 						XmlNode firstInsideNode = _configXml.SelectSingleNode(xmlPath + "/" + childNode.Name );
 
-						if(firstInsideNode.ChildNodes.Count > 0)
+						if(firstInsideNode.SelectNodes("*").Count > 0)
 						{
-							insideAddNodes = _configXml.SelectNodes(xmlPath + "/" + childNode.Name + "/" + firstInsideNode.ChildNodes[0].Name);
+							insideAddNodes = _configXml.SelectNodes(xmlPath + "/" + childNode.Name + "/" + firstInsideNode.SelectNodes("*")[0].Name);
 							isChildNodeCollectionOfSameType = insideAddNodes.Count > 1;
 						}
 					}
@@ -503,7 +506,9 @@ namespace TelvoNia.ClassFromConfig
 						initCode = new TextExpression(string.Format("(string)base[\"{0}\"]", att.Name));
 						break;
 					case "String[]":
-						initCode = new TextExpression(string.Format("((string)base[\"{0}\"]).Split(_arrayDelimiters, StringSplitOptions.None)", att.Name));
+						StringWriter delimiters = new StringWriter();
+						new LiteralValueArray(_typeRecognitionOptions.ArrayDelimiters).GenerateInvocation(delimiters);
+						initCode = new TextExpression(string.Format("((string)base[\"{0}\"]).Split({1}, StringSplitOptions.None)", att.Name, delimiters));
 						break;
 				}
 
@@ -518,6 +523,15 @@ namespace TelvoNia.ClassFromConfig
 				attr.Arguments.Add(new LiteralValue(att.Name));
 				prop2.Attributes.Add(attr);
 				prop2.Getter = string.Format("return ({0})base[\"{1}\"];", prop2.Type.Name, att.Name);
+
+				if(prop.Type == typeof(string[]))
+				{
+					// the config system reads the raw string, the getter splits it
+					attr = new Model.Language.Attribute("System.ComponentModel.TypeConverter");
+					attr.Arguments.Add(new TextExpression("typeof(System.ComponentModel.StringConverter)"));
+					prop2.Attributes.Add(attr);
+					prop2.Getter = "return " + initCode.Expression + ";";
+				}
 
 				c.Properties.Add(prop2);
 

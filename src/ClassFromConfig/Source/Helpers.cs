@@ -57,6 +57,7 @@ namespace TelvoNia.ClassFromConfig.Model.Language
 								restString = string.Empty;
 							}
 						}
+						i--;
 					}
 				}
 			}

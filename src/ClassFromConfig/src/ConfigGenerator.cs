@@ -232,7 +232,7 @@ namespace TelvoNia.ClassFromConfig
 					p.Name = name[0].ToString().ToUpperInvariant() + name.Remove(0, 1);
 
 					TextExpression connStringExpression = new TextExpression(string.Format(
-						"ConfigurationManager.ConnectionStrings[\"{0}\"].ConnectionString", css.Name));
+						"ConfigurationManager.ConnectionStrings[\"{0}\"].ConnectionString", css.Name.Replace("\\", "\\\\").Replace("\"", "\\\"")));
 
 					p.Field.InitialValue = connStringExpression;
 
@@ -274,6 +274,7 @@ namespace TelvoNia.ClassFromConfig
 			foreach (KeyValueConfigurationElement el in _config.AppSettings.Settings)
 			{
 				Type t = TypeRecognizer.RecongiseType(el.Value, _typeRecognitionOptions);
+				string key = el.Key.Replace("\\", "\\\\").Replace("\"", "\\\"");
 
 				PropertyWithField p = new PropertyWithField(el.Key, t, AccessModifiers.Public, memberModifier);
 				c.Properties.Add(p);
@@ -297,26 +298,26 @@ namespace TelvoNia.ClassFromConfig
 				{
 					case "Boolean":
 						initialValue = new TextExpression(string.Format("!string.IsNullOrEmpty(ConfigurationManager.AppSettings[\"{0}\"]) ? " + 
-							"{1}.Parse(ConfigurationManager.AppSettings[\"{0}\"]) : false", el.Key, p.Type.Name));
+							"{1}.Parse(ConfigurationManager.AppSettings[\"{0}\"]) : false", key, p.Type.Name));
 						break;
 					case "Int32":
 					case "Double":
 						initialValue = new TextExpression(string.Format("!string.IsNullOrEmpty(ConfigurationManager.AppSettings[\"{0}\"]) ?\r\n" + 
-							"\t{1}.Parse(ConfigurationManager.AppSettings[\"{0}\"], System.Globalization.CultureInfo.CurrentCulture) : 0", el.Key, p.Type.Name));
+							"\t{1}.Parse(ConfigurationManager.AppSettings[\"{0}\"], System.Globalization.CultureInfo.CurrentCulture) : 0", key, p.Type.Name));
 						break;
 					case "DateTime":
 						initialValue = new TextExpression(string.Format("!string.IsNullOrEmpty(ConfigurationManager.AppSettings[\"{0}\"]) ?\r\n" + 
-							"\t{1}.Parse(ConfigurationManager.AppSettings[\"{0}\"], System.Globalization.CultureInfo.CurrentCulture) : DateTime.MinValue", el.Key, p.Type.Name));
+							"\t{1}.Parse(ConfigurationManager.AppSettings[\"{0}\"], System.Globalization.CultureInfo.CurrentCulture) : DateTime.MinValue", key, p.Type.Name));
 						break;
 					case "String":
 						initialValue = new TextExpression(
-							string.Format("ConfigurationManager.AppSettings[\"{0}\"]", el.Key));
+							string.Format("ConfigurationManager.AppSettings[\"{0}\"]", key));
 						if (_safeStrings) initialValue.Expression += " ?? string.Empty";
 						break;
 					case "String[]":
 						initialValue = new TextExpression(
 							string.Format("ConfigurationManager.AppSettings[\"{0}\"] != null ?\r\n" + 
-							"\t(ConfigurationManager.AppSettings[\"{0}\"]).Split(_arrayDelimiters, StringSplitOptions.None) : null", el.Key));
+							"\t(ConfigurationManager.AppSettings[\"{0}\"]).Split(_arrayDelimiters, StringSplitOptions.None) : null", key));
 						break;
 				}
 

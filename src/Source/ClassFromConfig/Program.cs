@@ -480,6 +480,7 @@ namespace TelvoNia.ClassFromConfig
                 catch (OperationCanceledException)
                 {
                     Console.Error.WriteLine("Settings section is already registered!");
+                    return -1;
                 }
             }
 

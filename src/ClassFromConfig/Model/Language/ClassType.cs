@@ -38,7 +38,7 @@ namespace TelvoNia.ClassFromConfig.Model.Language
 
         public override Type BaseType
         {
-            get { return typeof(ClassType); }
+            get { return _customType.Type; }
         }
 
         public override string FullName

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Resources;
 
@@ -48,7 +49,7 @@ namespace TelvoNia.ClassFromConfig.Model.Language
         sw.Write('"');
         if (EscapeStrings)
         {
-          sw.Write(_value.ToString().Replace("\"", "\"\""));
+          sw.Write(_value.ToString().Replace("\\", "\\\\").Replace("\"", "\\\""));
         }
         else
         {
@@ -73,7 +74,7 @@ namespace TelvoNia.ClassFromConfig.Model.Language
       }
       else
       {
-        sw.Write(_value.ToString());
+        sw.Write(Convert.ToString(_value, CultureInfo.InvariantCulture));
       }
     }
   }
