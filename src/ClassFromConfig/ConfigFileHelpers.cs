@@ -11,8 +11,8 @@ namespace TelvoNia.ClassFromConfig
       XmlDocument doc = new XmlDocument();
       doc.XmlResolver = null;
       doc.Load(filename);
-      XmlNodeList excernalConfigs = doc.SelectNodes("//configuration/*[@configSource!='']");
-      foreach (XmlNode node in excernalConfigs)
+      XmlNodeList externalConfigs = doc.SelectNodes("//configuration/*[@configSource!='']");
+      foreach (XmlNode node in externalConfigs)
       {
         XmlDocument sectionDoc = new XmlDocument();
         sectionDoc.XmlResolver = null;

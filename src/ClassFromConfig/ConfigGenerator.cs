@@ -149,14 +149,14 @@ namespace TelvoNia.ClassFromConfig
 
 			if (_typeRecognitionOptions.Array)
 			{
-				Field _arrayDelimitersField = new Field("_arrayDelimiters", typeof(string[]), 
+				Field arrayDelimitersField = new Field("_arrayDelimiters", typeof(string[]), 
 					AccessModifiers.Private, memberModifier);
 				
-				_arrayDelimitersField.InitialValue = new LiteralValueArray(_typeRecognitionOptions.ArrayDelimiters);
-				cls.Fields.Add(_arrayDelimitersField);
+				arrayDelimitersField.InitialValue = new LiteralValueArray(_typeRecognitionOptions.ArrayDelimiters);
+				cls.Fields.Add(arrayDelimitersField);
 
-				if (_isStatic) _arrayDelimitersField.AssignValueWhenDeclared = true;
-				else _arrayDelimitersField.AssignValueWhenDeclared = false;
+				if (_isStatic) arrayDelimitersField.AssignValueWhenDeclared = true;
+				else arrayDelimitersField.AssignValueWhenDeclared = false;
 			}
 
 			if (RecognizeComments != CommentRecognitionOptions.None)
@@ -273,7 +273,7 @@ namespace TelvoNia.ClassFromConfig
 
 			foreach (KeyValueConfigurationElement el in _config.AppSettings.Settings)
 			{
-				Type t = TypeRecognizer.RecongiseType(el.Value, _typeRecognitionOptions);
+				Type t = TypeRecognizer.RecognizeType(el.Value, _typeRecognitionOptions);
 				string key = el.Key.Replace("\\", "\\\\").Replace("\"", "\\\"");
 
 				PropertyWithField p = new PropertyWithField(el.Key, t, AccessModifiers.Public, memberModifier);
@@ -355,7 +355,7 @@ namespace TelvoNia.ClassFromConfig
 
 		public void Generate(StringBuilder sb)
 		{
-			Namespace ns = Generate() as Namespace;
+			Namespace ns = Generate();
 
 			SourceFile source = new SourceFile(ns);
 			source.Using.Add("System");

@@ -237,13 +237,13 @@ namespace TelvoNia.ClassFromConfig
 
 					elementClass.AccessModifier = AccessModifiers.Public;
 
-					string elementCollectionClassClassSuffix = "Collection";
+					string elementCollectionClassSuffix = "Collection";
 					if (!(elementClass is ConfigSectionClass))
 					{
-						elementCollectionClassClassSuffix = "ElementCollection";
+						elementCollectionClassSuffix = "ElementCollection";
 					}
 
-					ConfigElementCollectionClass c = new ConfigElementCollectionClass(elementSingleName + elementCollectionClassClassSuffix, sectionName, _namespace, elementClass);
+					ConfigElementCollectionClass c = new ConfigElementCollectionClass(elementSingleName + elementCollectionClassSuffix, sectionName, _namespace, elementClass);
 					c.AccessModifier = AccessModifiers.Public;
 					_namespace.Classes.Add(c);
 					_sectionClassGroup.Add(c); 
@@ -477,7 +477,7 @@ namespace TelvoNia.ClassFromConfig
 			foreach (XmlAttribute att in sectionXml.Attributes)
 			{
 				PropertyWithField prop = new PropertyWithField("");
-				prop.Type = TypeRecognizer.RecongiseType(att.Value, _typeRecognitionOptions);
+				prop.Type = TypeRecognizer.RecognizeType(att.Value, _typeRecognitionOptions);
 				prop.Name = Utilities.MakeValidPropertyName(att.Name);
 				prop.AccessModifier = AccessModifiers.Public;
 

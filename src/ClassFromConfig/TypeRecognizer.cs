@@ -4,7 +4,7 @@ namespace TelvoNia.ClassFromConfig
 {
   public class TypeRecognizer
   {
-    public static Type RecongiseType(string value, TypeRecognitionOptions typeOptions)
+    public static Type RecognizeType(string value, TypeRecognitionOptions typeOptions)
     {
       Type result = typeof(string);
       bool b;

@@ -29,7 +29,7 @@ namespace ClassFromConfig.Tests
             typeOptions.DateTime = options.Contains("t");
             typeOptions.Array = options.Contains("a");
 
-            Assert.Equal(expected, TypeRecognizer.RecongiseType(value, typeOptions));
+            Assert.Equal(expected, TypeRecognizer.RecognizeType(value, typeOptions));
         }
 
         [Theory]

@@ -1,11 +1,9 @@
 using System;
 using Attribute = TelvoNia.ClassFromConfig.Model.Language.Attribute;
-using WG = TelvoNia.ClassFromConfig;
-using WMLa = TelvoNia.ClassFromConfig.Model.Language;
 
 namespace TelvoNia.ClassFromConfig.Model
 {
-    public class ConfigProperty : WMLa.Property
+    public class ConfigProperty : Language.Property
     {
         private Attribute _configPropAttribute;
         private string _attributeName;
@@ -23,7 +21,7 @@ namespace TelvoNia.ClassFromConfig.Model
         }
 
         public ConfigProperty(string name, string attributeName, Type type, 
-            WMLa.AccessModifiers access, WMLa.Modifiers modifier)
+            Language.AccessModifiers access, Language.Modifiers modifier)
             : base(name, type, access, modifier)
         {
             AttributeName = attributeName;
@@ -39,11 +37,11 @@ namespace TelvoNia.ClassFromConfig.Model
                 if (_configPropAttribute == null)
                 {
                     _configPropAttribute = new Attribute("ConfigurationProperty");
-                    _configPropAttribute.Arguments.Add(new WMLa.LiteralValue(_attributeName));
+                    _configPropAttribute.Arguments.Add(new Language.LiteralValue(_attributeName));
                     this.Attributes.Add(_configPropAttribute);
                 }
                 else
-                    (_configPropAttribute.Arguments[0] as WG.Model.Language.LiteralValue).Value = _attributeName;
+                    (_configPropAttribute.Arguments[0] as Language.LiteralValue).Value = _attributeName;
 
             }
         }
